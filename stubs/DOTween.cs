@@ -1,0 +1,2 @@
+// Stand-in for DOTween: LevelSelection names its namespace and calls nothing of it.
+namespace DG.Tweening { }
