@@ -56,7 +56,6 @@ public class LevelSelection : MonoBehaviour
     /// </summary>
     public void OnLevelSelect(int no)
     {
-        Level[no].transform.GetChild(0).gameObject.SetActive(true);
         if (!Level[no - 1].transform.GetChild(0).gameObject.activeInHierarchy)
         {
             Camera.main.GetComponent<AudioSource>().PlayOneShot(butsound);

@@ -134,7 +134,7 @@ public class timer : MonoBehaviour
         InvokeRepeating("timeStart", 0.5f, 1f);
     }
     /// <summary>
-    /// Restores the values last set by setTime or Start. a and b are not reset here.
+    /// Restores the values last set by setTime or Start and runs the countdown again as start() does.
     /// </summary>
     public void reStart()
     {
@@ -144,8 +144,7 @@ public class timer : MonoBehaviour
         seconds = secondsBackup;
         print(minutes);
         print(minutesBackup);
-        End = false;
-        InvokeRepeating("timeStart", 0.5f, 1f);
+        start();
 
     }
     public void stop()
@@ -162,6 +161,7 @@ public class timer : MonoBehaviour
     public void resume()
     {
         Stop = false;
+        InvokeRepeating("timeStart", 0.5f, 1f);
     }
     public void reset()
     {
