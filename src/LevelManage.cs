@@ -250,13 +250,15 @@ public class LevelManage : MonoBehaviour
     }
 
     /// <summary>
-    /// Undoes Pause: time runs again, fuel drains again, and camera audio returns one second later.
+    /// Undoes Pause, and a freeze it has not yet made: time runs again, fuel drains again, and camera
+    /// audio returns one second later.
     /// </summary>
     public void Resume()
     {
         gameObject.GetComponent<AudioSource>().PlayOneShot(Buttonsound);
         
         Level_Complete_Image.SetActive(false);
+        CancelInvoke("PauseDelay");
         Invoke("SoundDelay", 1);
         Time.timeScale = 1f;
         tm.timebar = false;
@@ -310,13 +312,16 @@ public class LevelManage : MonoBehaviour
         SceneManager.LoadScene("RCC City");
     }
     /// <summary>
-    /// Stores the next level number as unlocked. After level 8 this writes 9, which LevelSelection
-    /// treats as "all open" because it is not 8. The fuel drain is stopped so an empty tank can't
-    /// also report failure.
+    /// Stores the next level number as unlocked, unless a later one already is. After level 8 this
+    /// writes 9, which LevelSelection treats as "all open" because it is not 8. The fuel drain is
+    /// stopped so an empty tank can't also report failure.
     /// </summary>
     public void onComplete()
     {
-        PlayerPrefs.SetInt("UnlockLevels", uservalue + 1);
+        if (uservalue + 1 > PlayerPrefs.GetInt("UnlockLevels"))
+        {
+            PlayerPrefs.SetInt("UnlockLevels", uservalue + 1);
+        }
         gameObject.GetComponent<AudioSource>().PlayOneShot(LevelCompleteSound);
        
         Level_Complete_Dialogbox.SetActive(true);

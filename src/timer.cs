@@ -88,11 +88,11 @@ public class timer : MonoBehaviour
             b = 2;
             CancelInvoke("timeStart");
         }
-        // Borrows a minute when seconds reach 0. For example, 2:00 becomes 1:59, so the next tick
-        // shows 1:58.
+        // Borrows a minute when seconds reach 0. For example, 2:00 becomes 1:60, so the next tick
+        // shows 1:59.
         if (seconds == 0 && a == 1)
         {
-            seconds = 59;
+            seconds = 60;
             minutes--;
         }
     }

@@ -191,6 +191,9 @@ public class JobTests
         Assert.False(Get<AudioSource>("RCcCamera").enabled);
         Run("wait 0.1");
         Assert.True(Get<AudioSource>("RCcCamera").enabled);
+        Run("LevelManage.Pause", "wait 0.5", "LevelManage.Resume", "wait 1");
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(Find("UI_Hide").activeSelf);
     }
 
     [Fact]
@@ -213,11 +216,15 @@ public class JobTests
     public void CompleteUnlocksTheNextLevelAndStopsTheFuel()
     {
         Play(4);
+        PlayerPrefs.SetInt("UnlockLevels", 4);
         Run("LevelManage.onComplete");
         Assert.Equal(5, PlayerPrefs.GetInt("UnlockLevels"));
         Assert.True(Said("sound: LevelCompleteSound"));
         Assert.True(Find("Level_Complete_Dialogbox").activeSelf);
         Assert.True(Get<Image_Timer>("Image_Timer").timebar);
+        PlayerPrefs.SetInt("UnlockLevels", 7);
+        Run("LevelManage.onComplete");
+        Assert.Equal(7, PlayerPrefs.GetInt("UnlockLevels"));
     }
 
     [Fact]
@@ -269,8 +276,8 @@ public class JobTests
     {
         Play(1);
         Run("wait 0.5");
-        Assert.Equal("01 : 58", Get<Text>("timeText").text);
-        Assert.Equal(118f / 120, Get<Image>("timeBar").fillAmount, 4);
+        Assert.Equal("01 : 59", Get<Text>("timeText").text);
+        Assert.Equal(119f / 120, Get<Image>("timeBar").fillAmount, 4);
         Run("timer.setTime 0 20", "timer.pause", "timer.getTime");
         Assert.True(Said("timer.getTime returned 00 : 20"));
         Assert.Equal(0, Get<Text>("timeText").color.a);
@@ -288,7 +295,7 @@ public class JobTests
     {
         Play(1);
         Run("wait 1", "timer.stop", "wait 2");
-        Assert.Equal("01 : 58", Get<timer>("timer").getTime());
+        Assert.Equal("01 : 59", Get<timer>("timer").getTime());
         Run("timer.reset");
         Assert.Equal("00 : 00", Get<timer>("timer").getTime());
     }
@@ -298,9 +305,9 @@ public class JobTests
     {
         Play(1);
         Run("wait 1", "timer.pause", "wait 2");
-        Assert.Equal("01 : 58", Get<Text>("timeText").text);
+        Assert.Equal("01 : 59", Get<Text>("timeText").text);
         Run("timer.resume", "wait 2");
-        Assert.Equal("01 : 56", Get<Text>("timeText").text);
+        Assert.Equal("01 : 57", Get<Text>("timeText").text);
     }
 
     [Fact]
