@@ -17,7 +17,7 @@ public class Custom_Change_Controller : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        rccChangeCustom = (RCC_MobileButtons)FindObjectOfType(typeof(RCC_MobileButtons));
+        rccChangeCustom = FindObjectOfType<RCC_MobileButtons>();
         index = 0;
         rccChangeCustom.ChangeController(index);
     }

@@ -39,7 +39,7 @@ public class Image_Timer : MonoBehaviour
     }
     public void Refill_Collider_False(GameObject col)
     {
-        colli = col.gameObject;
+        colli = col;
     }
     /// <summary>
     /// Each call adds 0.001, so refilling from empty takes about 1000 calls. The Image clamps
@@ -51,8 +51,8 @@ public class Image_Timer : MonoBehaviour
         Fuel_Filler.fillAmount += 0.001f ;
         if (Fuel_Filler.fillAmount == 1)
         {
-            colli.gameObject.SetActive(false);
-            Car.gameObject.GetComponent<Rigidbody>().isKinematic = false;
+            colli.SetActive(false);
+            Car.GetComponent<Rigidbody>().isKinematic = false;
             timebar = false;
         }
     }

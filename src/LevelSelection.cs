@@ -61,8 +61,8 @@ public class LevelSelection : MonoBehaviour
             Camera.main.GetComponent<AudioSource>().PlayOneShot(butsound);
             if (lastno != 0)
                 lastno -= 1;
-            Level[lastno].gameObject.GetComponent<Image>().color = Color.white;
-            Level[no - 1].gameObject.GetComponent<Image>().color = Color.gray;
+            Level[lastno].GetComponent<Image>().color = Color.white;
+            Level[no - 1].GetComponent<Image>().color = Color.gray;
 
             lastno = no;
             OnPlay();
