@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Custom_Change_Controller : MonoBehaviour
 {
-    private RCC_MobileButtons rccChangeCustom;
+    private RCC_MobileButtons mobileButtons;
     public GameObject SteeringButton;
     public GameObject LeftRightButton;
     public GameObject MobileTiltButton;
@@ -17,9 +17,9 @@ public class Custom_Change_Controller : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        rccChangeCustom = FindObjectOfType<RCC_MobileButtons>();
+        mobileButtons = FindObjectOfType<RCC_MobileButtons>();
         index = 0;
-        rccChangeCustom.ChangeController(index);
+        mobileButtons.ChangeController(index);
     }
 
     // Update is called once per frame
@@ -39,7 +39,7 @@ public class Custom_Change_Controller : MonoBehaviour
             index = 0;
         }
         
-        rccChangeCustom.ChangeController(index ++);
+        mobileButtons.ChangeController(index ++);
         
         if (index == 0)
         {
@@ -47,7 +47,7 @@ public class Custom_Change_Controller : MonoBehaviour
             SteeringButton.SetActive(false);
             LeftRightButton.SetActive(true);
             MobileTiltButton.SetActive(false);
-            rccChangeCustom.ChangeController(index);
+            mobileButtons.ChangeController(index);
         }
        
         if (index == 1)
@@ -55,7 +55,7 @@ public class Custom_Change_Controller : MonoBehaviour
             SteeringButton.SetActive(true);
             LeftRightButton.SetActive(false);
             MobileTiltButton.SetActive(false);
-            rccChangeCustom.ChangeController(index);
+            mobileButtons.ChangeController(index);
             
         }
         if(index == 2)
@@ -63,7 +63,7 @@ public class Custom_Change_Controller : MonoBehaviour
             SteeringButton.SetActive(false);
             LeftRightButton.SetActive(true);
             MobileTiltButton.SetActive(false);
-            rccChangeCustom.ChangeController(index);
+            mobileButtons.ChangeController(index);
         }
         if(index == 3)
         {
@@ -72,7 +72,7 @@ public class Custom_Change_Controller : MonoBehaviour
             RightMove.SetActive(true);
             LeftRightButton.SetActive(false);
             MobileTiltButton.SetActive(true);
-            rccChangeCustom.ChangeController(index);
+            mobileButtons.ChangeController(index);
             print(index);
         }
         

@@ -33,15 +33,15 @@ public class LevelSelection : MonoBehaviour
             levelunlockButton.SetActive(false);
         }
         lastno = 0;
-        int a = PlayerPrefs.GetInt("UnlockLevels");
+        int unlocked = PlayerPrefs.GetInt("UnlockLevels");
         // 0 means the key was never saved, as on a first run. Level 1 is then unlocked and stored.
-        if (a == 0)
+        if (unlocked == 0)
         {
-            a = 1;
+            unlocked = 1;
             PlayerPrefs.SetInt("UnlockLevels", 1);
         }
-        // Hides the lock overlay on the first a buttons. a must not exceed Level.Length.
-        for (int i = 0; i < a; i++)
+        // Hides the lock overlay on the first unlocked buttons. unlocked must not exceed Level.Length.
+        for (int i = 0; i < unlocked; i++)
         {
             Level[i].transform.GetChild(0).gameObject.SetActive(false);
         }

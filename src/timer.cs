@@ -18,16 +18,16 @@ public class timer : MonoBehaviour
     secondsBackup;
     bool Stop;
     bool End;
-    float actual, remianing;
+    float actual, remaining;
     public Image timeBar;
     public Text timeText;
     LevelManage lm;
 
     /// <summary>
-    /// a stops the seconds-to-minutes rollover and b stops the end check from firing again. Both
-    /// are 1 while running and 2 once stopped.
+    /// rollover gates the seconds-to-minutes rollover and endCheck stops the end check from firing
+    /// again. Both are 1 while running and 2 once stopped.
     /// </summary>
-    int mod, a = 1, b = 1;
+    int mod, rollover = 1, endCheck = 1;
     /// <summary>
     /// This function allows you to set some minutes and seconds...just that. 
     /// </summary>
@@ -63,14 +63,14 @@ public class timer : MonoBehaviour
         // actual is the total in seconds and the base for the bar. For example, 2:30 gives 150,
         // and at 1:15 the bar shows 75/150 = 0.5.
         actual = ((minutes * 60) + seconds);
-        remianing = actual;
+        remaining = actual;
     }
 
     void Update()
     {
         minutes = getMinute();
         seconds = getSecond();
-        remianing = ((minutes * 60) + seconds);
+        remaining = ((minutes * 60) + seconds);
         // enddialouge makes the failure screen appear only once per run; start() sets it back.
         if (isEnd() && enddialouge)
         {
@@ -78,19 +78,19 @@ public class timer : MonoBehaviour
             enddialouge = false;
         }
         // Once the clock reaches 0:00, it clamps, marks the end and cancels ticking.
-        if (minutes <= 0 && seconds <= 0 && b == 1)
+        if (minutes <= 0 && seconds <= 0 && endCheck == 1)
         {
             minutes = 0;
             seconds = 0;
             Stop = true;
             End = true;
-            a = 2;
-            b = 2;
+            rollover = 2;
+            endCheck = 2;
             CancelInvoke("timeStart");
         }
         // Borrows a minute when seconds reach 0. For example, 2:00 becomes 1:60, so the next tick
         // shows 1:59.
-        if (seconds == 0 && a == 1)
+        if (seconds == 0 && rollover == 1)
         {
             seconds = 60;
             minutes--;
@@ -111,12 +111,12 @@ public class timer : MonoBehaviour
 
         minutes = getMinute();
         seconds = getSecond();
-        remianing = ((minutes * 60) + seconds);
+        remaining = ((minutes * 60) + seconds);
 
 
         if (timeBar != null)
         {
-            timeBar.fillAmount = remianing / actual;
+            timeBar.fillAmount = remaining / actual;
         }
 
     }
@@ -128,8 +128,8 @@ public class timer : MonoBehaviour
     public void start()
     {
         enddialouge = true;
-        b = 1;
-        a = 1;
+        endCheck = 1;
+        rollover = 1;
         End = false;
         InvokeRepeating("timeStart", 0.5f, 1f);
     }
@@ -151,8 +151,8 @@ public class timer : MonoBehaviour
     {
 
         CancelInvoke("timeStart");
-        a = 2;
-        b = 2;
+        rollover = 2;
+        endCheck = 2;
     }
     public void pause()
     {
